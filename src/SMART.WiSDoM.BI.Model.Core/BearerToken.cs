@@ -20,7 +20,7 @@ namespace SMART.WiSDoM.BI.Model.Core
         {
             get
             {
-                return (System.DateTime.Now < this.Expiry);
+                return (System.DateTime.Now > this.Expiry);
             }
 
         }

@@ -10,7 +10,6 @@ using System.Net.Http.Headers;
 using System.Security.Cryptography;
 using Newtonsoft.Json.Linq;
 
-using BaseMD.SJS;
 
 namespace SMART.WiSDoM.BI.Model.SimphonyObjects
 {

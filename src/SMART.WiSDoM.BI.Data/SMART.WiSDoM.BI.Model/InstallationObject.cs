@@ -161,11 +161,11 @@ namespace SMART.WiSDoM.BI.Model
             {
                 //local file version (my file) is the same as the API file version (server file)
                 if (fileVersion != null && CONVERT_TO.String(fileVersion).Equals(apiFileVersion))
-                    return FileVersion = DIAG_FileVersion.Ok;
+                    return FileVersion = DIAG_FileVersion.SameFileVersion;
                 else if (CONVERT_TO.String(fileVersion).Equals("NO_FILE") || apiFileVersion.Equals("NO_FILE"))
-                    return FileVersion = DIAG_FileVersion.Ok;
+                    return FileVersion = DIAG_FileVersion.SameFileVersion;
                 else
-                    return FileVersion = DIAG_FileVersion.DoesNotMatch;
+                    return FileVersion = DIAG_FileVersion.FileVersionOutDated;
             }
             catch (Exception ex)
             {
@@ -219,12 +219,12 @@ namespace SMART.WiSDoM.BI.Model
                     return_object.bAuthorization_Flag = (bool?)dr["wi_Active"];
                     return_object.Authorization_Flag = BooleanFlag(dr["wi_Active"]) ?
                                             DIAG_Authorization.Authorized :
-                                            DIAG_Authorization.Not_Authorized;
+                                            DIAG_Authorization.NotAuthorized;
                     return_object.bDimensionOverride_Flag = (bool?)dr["wi_Force_DimRun"];
                     return_object.bDiagnosticOverride_Flag = (bool?)dr["wi_Force_DiagRun"];
                     return_object.DiagnosticOverride_Flag = BooleanFlag(dr["wi_Force_DiagRun"]) ?
-                                                DIAG_FlagOverride.Run_Full :
-                                                DIAG_FlagOverride.Run_Check;
+                                                DIAG_FlagOverride.ON :
+                                                DIAG_FlagOverride.OFF;
                     return_object.bSaveRequestLocally_Flag = (bool?)dr["wi_SaveRequestLocally"];
                     return_object.bSaveDimensionLocally_Flag = (bool?)dr["wi_SaveDimensionLocally"];
 
