@@ -68,9 +68,10 @@ namespace SMART.WiSDoM.BI.Model.Tests
 
             string xml = SimphonyTransactionServices_utility.RemoveAllNamespaces(
                 "<soap:Envelope xmlns:soap='http://schemas.xmlsoap.org/soap/envelope/'><soap:Body>" +
-                "<PostTransaction xmlns='http://micros-hosting.com/EGateway/'><vendorCode>V1</vendorCode></PostTransaction>" +
+                "<PostTransaction xmlns='http://micros-hosting.com/EGateway/'><vendorCode>V1</vendorCode>" +
+                "<pGuestCheck xmlns='http://micros-hosting.com/EGateway/' xmlns:xsi='http://www.w3.org/2001/XMLSchema-instance' xsi:nil='true' /></PostTransaction>" +
                 "</soap:Body></soap:Envelope>");
-            Assert.Equal("<Envelope><Body><PostTransaction><vendorCode>V1</vendorCode></PostTransaction></Body></Envelope>",
+            Assert.Equal("<Envelope><Body><PostTransaction><vendorCode>V1</vendorCode><pGuestChecknil=\"true\"></pGuestCheck></PostTransaction></Body></Envelope>",
                 xml.Replace("\r", "").Replace("\n", "").Replace(" ", ""));
         }
 

@@ -111,8 +111,8 @@ namespace SMART.WiSDoM.BI.Model.SimphonyObjects
                 xElement = new XElement(xmlDocument.Name.LocalName);
                 xElement.Value = xmlDocument.Value;
 
-                foreach (XAttribute attribute in xmlDocument.Attributes())
-                    xElement.Add(attribute);
+                foreach (XAttribute attribute in xmlDocument.Attributes().Where(a => !a.IsNamespaceDeclaration))
+                    xElement.Add(new XAttribute(attribute.Name.LocalName, attribute.Value));
 
                 return xElement;
             }
