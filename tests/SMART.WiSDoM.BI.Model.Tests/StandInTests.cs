@@ -4,7 +4,6 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using Newtonsoft.Json;
-using SMART.WiSDoM.BI.Model.SalesOnline;
 using SMART.WiSDoM.BI.Model.SimphonyObjects;
 using StandIns;
 using Xunit;
@@ -17,6 +16,8 @@ namespace SMART.WiSDoM.BI.Model.Tests
         private const string Secret = "merchant-secret";
         private readonly StandInServer _server = new StandInServer();
         private readonly int _port;
+        private readonly string _host;
+        private readonly string _url;
 
         public StandInTests()
         {
@@ -24,6 +25,8 @@ namespace SMART.WiSDoM.BI.Model.Tests
             probe.Start();
             _port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
+            _host = "127.0.0.1:" + _port;
+            _url = "http://" + _host + "/";
             _server.Start(_port, Secret);
         }
 
@@ -35,7 +38,7 @@ namespace SMART.WiSDoM.BI.Model.Tests
         [Fact]
         public void Simphony_api_request_reaches_the_stand_in_and_a_fault_is_rethrown()
         {
-            string url = string.Format("http://127.0.0.1:{0}/EGateway/SimphonyPosApiWeb.asmx", _port);
+            string url = _url + "EGateway/SimphonyPosApiWeb.asmx";
             string envelope = SimphonyTransactionServices_basefactory.XML_ENVELOPE.Replace("<soap:Body></soap:Body>",
                 "<soap:Body><PostTransactionEx xmlns='http://micros-hosting.com/EGateway/'><vendorCode>V1</vendorCode></PostTransactionEx></soap:Body>");
 
@@ -62,7 +65,7 @@ namespace SMART.WiSDoM.BI.Model.Tests
                 poiInfo = new PG.PoiInfo(),
                 txReq = new PG.TxReq { amount = new PG.Amount { currency = "EUR", value = 2450 }, txOp = "AUTH" }
             };
-            return PG.PayGlobe_Init(secret, "127.0.0.1:" + _port, string.Format("http://127.0.0.1:{0}/", _port), "shop", body, "S1");
+            return PG.PayGlobe_Init(secret, _host, _url, "shop", body, "S1");
         }
 
         [Fact]
@@ -74,7 +77,7 @@ namespace SMART.WiSDoM.BI.Model.Tests
             PG.PayGlobeResult_Init result = JsonConvert.DeserializeObject<PG.PayGlobeResult_Init>(response.Content.ReadAsStringAsync().Result);
             Assert.False(string.IsNullOrEmpty(result.PaymentId));
             Assert.Equal("T-1", result.TxHead.TxId);
-            Assert.StartsWith(string.Format("http://127.0.0.1:{0}/", _port), result.RedirectUrl);
+            Assert.StartsWith(_url, result.RedirectUrl);
 
             Assert.Equal(HttpStatusCode.Unauthorized, Init("other-secret").StatusCode);
         }
@@ -83,9 +86,8 @@ namespace SMART.WiSDoM.BI.Model.Tests
         public void PayGlobe_verify_answers_the_payment_unpaid()
         {
             PG.PayGlobeResult_Init init = JsonConvert.DeserializeObject<PG.PayGlobeResult_Init>(Init(Secret).Content.ReadAsStringAsync().Result);
-            string url = string.Format("http://127.0.0.1:{0}/", _port);
 
-            HttpResponseMessage response = PG.PayGlobe_Verify(init.PaymentId, "M1", "T-1", Secret, "127.0.0.1:" + _port, url, "shop");
+            HttpResponseMessage response = PG.PayGlobe_Verify(init.PaymentId, "M1", "T-1", Secret, _host, _url, "shop");
 
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             PG.PayGlobeVerify verify = JsonConvert.DeserializeObject<PG.PayGlobeVerify>(response.Content.ReadAsStringAsync().Result);
@@ -95,8 +97,8 @@ namespace SMART.WiSDoM.BI.Model.Tests
             Assert.Equal("EUR", verify.amount.currency);
             Assert.Equal("M1", verify.txHead.merId);
 
-            Assert.Equal(HttpStatusCode.NotFound, PG.PayGlobe_Verify("nope", "M1", "T-1", Secret, "127.0.0.1:" + _port, url, "shop").StatusCode);
-            Assert.Equal(HttpStatusCode.Unauthorized, PG.PayGlobe_Verify(init.PaymentId, "M1", "T-1", "other-secret", "127.0.0.1:" + _port, url, "shop").StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, PG.PayGlobe_Verify("nope", "M1", "T-1", Secret, _host, _url, "shop").StatusCode);
+            Assert.Equal(HttpStatusCode.Unauthorized, PG.PayGlobe_Verify(init.PaymentId, "M1", "T-1", "other-secret", _host, _url, "shop").StatusCode);
         }
     }
 }
