@@ -1,8 +1,10 @@
 // Stand-in for the PayGlobe payment gateway (a billing service that can't be had here). It checks the digest
 // and the HMAC-SHA256 signature that PaymentGateway_PayGlobe builds, remembers each payment it is asked to
-// init, and answers verify for it. It never takes a payment: every payment stays UNPAID.
+// init, and answers verify for it. Like the gateway, it refuses a signed date more than five minutes off the
+// UTC clock. It never takes a payment: every payment stays UNPAID.
 using System;
 using System.Collections.Concurrent;
+using System.Globalization;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
@@ -37,6 +39,10 @@ namespace StandIns
             string path = request.Url.AbsolutePath;
             string toSign = string.Format("host: {0}\ndate: {1}\n(request-target): {2} {3}",
                 request.Headers["Host"], request.Headers["date"], request.HttpMethod.ToLowerInvariant(), request.RawUrl);
+            DateTime signedDate;
+            if (!DateTime.TryParseExact(request.Headers["date"], "r", CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out signedDate)
+                || Math.Abs((DateTime.UtcNow - signedDate).TotalMinutes) > 5)
+                return Refuse(out status, "date is not the gateway's UTC time");
 
             if (request.HttpMethod == "POST" && path.EndsWith("/pgw/payment/init"))
             {

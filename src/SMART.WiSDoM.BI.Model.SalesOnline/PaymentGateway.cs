@@ -13,10 +13,10 @@ namespace SMART.WiSDoM.BI.Model.SalesOnline
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
             string merchantSecretKey = secretKey;
             string merchantJsonPayload = JsonConvert.SerializeObject(pg);
-            byte[] data = System.Text.Encoding.ASCII.GetBytes(merchantJsonPayload);
+            byte[] data = System.Text.Encoding.UTF8.GetBytes(merchantJsonPayload);
             string digest = "SHA-256=" + HashSHA256(data);
             string merchantURL = pg_host;
-            DateTime dateTime_Merchant = DateTime.Now;
+            DateTime dateTime_Merchant = DateTime.UtcNow;
             string date = dateTime_Merchant.ToString("r");
             string reqTargetMerchant = "post /" + subDomain + "/pgw/payment/init";
             string stringToSignMerchant = String.Format("host: {0}\ndate: {1}\n(request-target): {2}\ndigest: {3}",
@@ -50,7 +50,7 @@ namespace SMART.WiSDoM.BI.Model.SalesOnline
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
             var merchantSecretKey = PG_SECRETKEY;
             var merchantURL = PG_HOST;
-            DateTime dateTime2 = DateTime.Now;
+            DateTime dateTime2 = DateTime.UtcNow;
             string date = dateTime2.ToString("r");
             string reqTargetMerchant = "get /" + PG_URL_SUBDOMAIN + "/pgw/payment/verify?merId=" + merId + "&paymentId=" + paymentID + "&txId=" + txId;
             string stringToSignMerchant = String.Format("host: {0}\ndate: {1}\n(request-target): {2}",

@@ -11,6 +11,13 @@ using PG = SMART.WiSDoM.BI.Model.SalesOnline.PaymentGateway_PayGlobe;
 
 namespace SMART.WiSDoM.BI.Model.Tests
 {
+    // The local time zone is changed in some cases, so these run alone.
+    [CollectionDefinition("Local time zone", DisableParallelization = true)]
+    public class LocalTimeZone
+    {
+    }
+
+    [Collection("Local time zone")]
     public class StandInTests : IDisposable
     {
         private const string Secret = "merchant-secret";
@@ -56,11 +63,27 @@ namespace SMART.WiSDoM.BI.Model.Tests
             Assert.Same(fault, Assert.Throws<WebException>(() => SimphonyTransactionServices_utility.HandleException(fault)));
         }
 
-        private HttpResponseMessage Init(string secret)
+        private static T InTokyo<T>(Func<T> call)
+        {
+            string tz = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Asia/Tokyo");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                return call();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", tz);
+                TimeZoneInfo.ClearCachedData();
+            }
+        }
+
+        private HttpResponseMessage Init(string secret, string email = "guest@example.com")
         {
             PG.PayGlobeBody_Init body = new PG.PayGlobeBody_Init
             {
-                buyer = new PG.Buyer { email = "guest@example.com" },
+                buyer = new PG.Buyer { email = email },
                 txHead = new PG.TxHeadBody { merId = "M1", txId = "T-1" },
                 poiInfo = new PG.PoiInfo(),
                 txReq = new PG.TxReq { amount = new PG.Amount { currency = "EUR", value = 2450 }, txOp = "AUTH" }
@@ -80,6 +103,8 @@ namespace SMART.WiSDoM.BI.Model.Tests
             Assert.StartsWith(_url, result.RedirectUrl);
 
             Assert.Equal(HttpStatusCode.Unauthorized, Init("other-secret").StatusCode);
+            Assert.Equal(HttpStatusCode.OK, Init(Secret, "andré@example.com").StatusCode);
+            Assert.Equal(HttpStatusCode.OK, InTokyo(() => Init(Secret)).StatusCode);
         }
 
         [Fact]
@@ -99,6 +124,7 @@ namespace SMART.WiSDoM.BI.Model.Tests
 
             Assert.Equal(HttpStatusCode.NotFound, PG.PayGlobe_Verify("nope", "M1", "T-1", Secret, _host, _url, "shop").StatusCode);
             Assert.Equal(HttpStatusCode.Unauthorized, PG.PayGlobe_Verify(init.PaymentId, "M1", "T-1", "other-secret", _host, _url, "shop").StatusCode);
+            Assert.Equal(HttpStatusCode.OK, InTokyo(() => PG.PayGlobe_Verify(init.PaymentId, "M1", "T-1", Secret, _host, _url, "shop")).StatusCode);
         }
     }
 }
