@@ -87,6 +87,10 @@ namespace SMART.WiSDoM.BI.Model.Tests
             Assert.Equal("N/A", na.Get_Raw().File_Version_Name);
             Assert.Null(na.Get_Raw().Queries);
             Assert.Null(na.Queries_OfType_Dimensions);
+            QueryFile naAsQueryFile = na;
+            Assert.Null(naAsQueryFile.Queries_OfType_Dimensions);
+            Assert.Null(naAsQueryFile.Queries_OfType_Facts);
+            Assert.Equal("N/A", naAsQueryFile.Get_Raw().File_Version_Name);
 
             DataTable dt = new DataTable("stock");
             dt.Columns.Add("name", typeof(string));
@@ -170,7 +174,7 @@ namespace SMART.WiSDoM.BI.Model.Tests
             Assert.Equal("7", io.MapFileVersion);
             Assert.Equal(900, io.LocationFK);
             Assert.Equal("2024-05-06T07:08:09", io.LRN_Date_Diagnostic);
-            Assert.Equal("0001-01-01T00:00:00", io.LRN_Date_Dimension);
+            Assert.Equal("2018-01-01T00:00:00", io.LRN_Date_Dimension);
             Assert.Equal(DIAG_Authorization.Authorized, io.Authorization_Flag);
             Assert.Equal(DIAG_FlagOverride.ON, io.DiagnosticOverride_Flag);
             Assert.False(io.bDimensionOverride_Flag);
@@ -199,6 +203,13 @@ namespace SMART.WiSDoM.BI.Model.Tests
             Assert.Equal(0, io.LocationFK);
             Assert.Equal(DIAG_Authorization.NotAuthorized, io.Authorization_Flag);
             Assert.Equal(DIAG_FlagOverride.OFF, io.DiagnosticOverride_Flag);
+
+            foreach (string c in new[] { "wi_Active", "wi_Force_DimRun", "wi_Force_DiagRun", "wi_SaveRequestLocally", "wi_SaveDimensionLocally" })
+                plain.Tables[0].Rows[0][c] = DBNull.Value;
+            io = InstallationObject.LoadInstallationObject(plain, refs);
+            Assert.Null(io.bAuthorization_Flag);
+            Assert.Null(io.bSaveDimensionLocally_Flag);
+            Assert.Equal(DIAG_Authorization.NotAuthorized, io.Authorization_Flag);
         }
 
         [Fact]

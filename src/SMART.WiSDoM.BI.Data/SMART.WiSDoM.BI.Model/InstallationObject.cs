@@ -207,26 +207,26 @@ namespace SMART.WiSDoM.BI.Model
                     object _dobj = null;
                     _dobj = dr["wi_LastRunTime_Diag"];
 
-                    return_object.LRN_Date_Diagnostic = CONVERT_TO.String(CONVERT_TO.DateTime(_dobj==null?"2018/01/01":dr["wi_LastRunTime_Diag"])
+                    return_object.LRN_Date_Diagnostic = CONVERT_TO.String(CONVERT_TO.DateTime(_dobj==DBNull.Value?"2018/01/01":dr["wi_LastRunTime_Diag"])
                         , "yyyy-MM-ddTHH:mm:ss");
                     _dobj = dr["wi_LastRunTime_Dim"];
-                    return_object.LRN_Date_Dimension = CONVERT_TO.String(CONVERT_TO.DateTime(_dobj == null ? "2018/01/01" : dr["wi_LastRunTime_Dim"])
+                    return_object.LRN_Date_Dimension = CONVERT_TO.String(CONVERT_TO.DateTime(_dobj == DBNull.Value ? "2018/01/01" : dr["wi_LastRunTime_Dim"])
                         , "yyyy-MM-ddTHH:mm:ss");
                     _dobj = dr["wi_LastRunTime_Facts"];
-                    return_object.LRN_Date_Facts = CONVERT_TO.String(CONVERT_TO.DateTime(_dobj == null ? "2018/01/01" : dr["wi_LastRunTime_Facts"])
+                    return_object.LRN_Date_Facts = CONVERT_TO.String(CONVERT_TO.DateTime(_dobj == DBNull.Value ? "2018/01/01" : dr["wi_LastRunTime_Facts"])
                         , "yyyy-MM-ddTHH:mm:ss");
 
-                    return_object.bAuthorization_Flag = (bool?)dr["wi_Active"];
+                    return_object.bAuthorization_Flag = dr["wi_Active"] as bool?;
                     return_object.Authorization_Flag = BooleanFlag(dr["wi_Active"]) ?
                                             DIAG_Authorization.Authorized :
                                             DIAG_Authorization.NotAuthorized;
-                    return_object.bDimensionOverride_Flag = (bool?)dr["wi_Force_DimRun"];
-                    return_object.bDiagnosticOverride_Flag = (bool?)dr["wi_Force_DiagRun"];
+                    return_object.bDimensionOverride_Flag = dr["wi_Force_DimRun"] as bool?;
+                    return_object.bDiagnosticOverride_Flag = dr["wi_Force_DiagRun"] as bool?;
                     return_object.DiagnosticOverride_Flag = BooleanFlag(dr["wi_Force_DiagRun"]) ?
                                                 DIAG_FlagOverride.ON :
                                                 DIAG_FlagOverride.OFF;
-                    return_object.bSaveRequestLocally_Flag = (bool?)dr["wi_SaveRequestLocally"];
-                    return_object.bSaveDimensionLocally_Flag = (bool?)dr["wi_SaveDimensionLocally"];
+                    return_object.bSaveRequestLocally_Flag = dr["wi_SaveRequestLocally"] as bool?;
+                    return_object.bSaveDimensionLocally_Flag = dr["wi_SaveDimensionLocally"] as bool?;
 
                     return_object.CallName_DIAG_Check = CONVERT_TO.String(dr["wi_CallNameDiagCheck"]);
                     return_object.CallName_DIAG_Full = CONVERT_TO.String(dr["wi_CallNameDiagFull"]);

@@ -18,7 +18,7 @@ namespace SMART.WiSDoM.BI.Model
 
     public class QueryFile : Abstract_QueryFile
     {
-        public List<QueryEntry> Queries_OfType_Dimensions
+        public virtual List<QueryEntry> Queries_OfType_Dimensions
         {
             get
             {
@@ -32,7 +32,7 @@ namespace SMART.WiSDoM.BI.Model
             }
         }
 
-        public List<QueryEntry> Queries_OfType_Facts
+        public virtual List<QueryEntry> Queries_OfType_Facts
         {
             get
             {
@@ -46,7 +46,7 @@ namespace SMART.WiSDoM.BI.Model
             }
         }
 
-        public Abstract_QueryFile Get_Raw()
+        public virtual Abstract_QueryFile Get_Raw()
         {
             return new Abstract_QueryFile()
             {
@@ -61,7 +61,7 @@ namespace SMART.WiSDoM.BI.Model
 
     public class NA_QueryFile : QueryFile
     {
-        public List<QueryEntry> Queries_OfType_Dimensions
+        public override List<QueryEntry> Queries_OfType_Dimensions
         {
             get
             {
@@ -69,7 +69,7 @@ namespace SMART.WiSDoM.BI.Model
             }
         }
 
-        public List<QueryEntry> Queries_OfType_Facts
+        public override List<QueryEntry> Queries_OfType_Facts
         {
             get
             {
@@ -77,7 +77,7 @@ namespace SMART.WiSDoM.BI.Model
             }
         }
 
-        public Abstract_QueryFile Get_Raw()
+        public override Abstract_QueryFile Get_Raw()
         {
             return new Abstract_QueryFile()
             {
