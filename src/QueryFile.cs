@@ -36,13 +36,13 @@ namespace SMART.WiSDoM.BI.Model
         {
             get
             {
-                List<QueryEntry> dimensions = new List<QueryEntry>();
+                List<QueryEntry> facts = new List<QueryEntry>();
                 foreach (QueryEntry qe in Queries)
                 {
                     if (qe.Type == "F")
-                        dimensions.Add(qe);
+                        facts.Add(qe);
                 }
-                return dimensions;
+                return facts;
             }
         }
 
