@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using SMART.WiSDoM.BI.Model.SimphonyObjects;
 
 namespace SMART.WiSDoM.BI.Model
 {
@@ -73,8 +74,7 @@ namespace SMART.WiSDoM.BI.Model
                 {
                     string comment = OrderComment.Substring(0, OrderComment.Length > 100 ? 100 : OrderComment.Length);
                     comment = comment.Replace("\r\n", " ");
-                    RegexOptions options = RegexOptions.None;
-                    Regex regex = new Regex("[ ]{2,}", options);
+                    Regex regex = new Regex("[ ]{2,}");
                     comment = regex.Replace(comment, " ");
                     lines.Add(string.Format("N: {0}", comment));
                 }
@@ -86,14 +86,12 @@ namespace SMART.WiSDoM.BI.Model
                 {
                     string ordernote = OrderNote;
                     ordernote = ordernote.Replace("\r\n", " ");
-                    RegexOptions options = RegexOptions.None;
-                    Regex regex = new Regex("[ ]{2,}", options);
+                    Regex regex = new Regex("[ ]{2,}");
                     ordernote = regex.Replace(ordernote, " ");
                     lines.Add(ordernote);
                 }
 
-                string[] s = lines.ToArray();
-                return s;
+                return lines.ToArray();
             }
         }
 
@@ -118,8 +116,7 @@ namespace SMART.WiSDoM.BI.Model
                 {
                     string ordernote = OrderNote;
                     ordernote = ordernote.Replace("\r\n", " ");
-                    RegexOptions options = RegexOptions.None;
-                    Regex regex = new Regex("[ ]{2,}", options);
+                    Regex regex = new Regex("[ ]{2,}");
                     ordernote = regex.Replace(ordernote, " ");
                     lines.Add(ordernote);
                 }
@@ -127,8 +124,7 @@ namespace SMART.WiSDoM.BI.Model
                 {
                     string comment = OrderComment;
                     comment = comment.Replace("\r\n", " ");
-                    RegexOptions options = RegexOptions.None;
-                    Regex regex = new Regex("[ ]{2,}", options);
+                    Regex regex = new Regex("[ ]{2,}");
                     comment = regex.Replace(comment, " ");
                     lines.Add(comment);
                 }
@@ -142,8 +138,7 @@ namespace SMART.WiSDoM.BI.Model
 
 
 
-                string[] s = lines.ToArray();
-                return s;
+                return lines.ToArray();
             }
         }
 
@@ -239,10 +234,10 @@ namespace SMART.WiSDoM.BI.Model
             {
                 if (PaymentMethod.HasValue) return PaymentMethod.Value;
 
-                else if (PaymentPaidByCashCents > 0) return 1;
-                else if (PaymentPaidByCreditCardCents > 0) return 0;
-                else if (PaymentPaidByLoyaltyCents > 0) return 9;
-                else return 9;
+                else if (PaymentPaidByCashCents > 0) return (int)PAYMENT_TYPE.CASH;
+                else if (PaymentPaidByCreditCardCents > 0) return (int)PAYMENT_TYPE.CREDIT_CARD_ONLINE;
+                else if (PaymentPaidByLoyaltyCents > 0) return (int)PAYMENT_TYPE.OTHER_UNKNOWN;
+                else return (int)PAYMENT_TYPE.OTHER_UNKNOWN;
             }
         }
 
@@ -413,7 +408,7 @@ namespace SMART.WiSDoM.BI.Model
             get
             {
                 List<FBOItem> items = new List<FBOItem>();
-                items.AddRange(ItemList.ToArray());
+                items.AddRange(ItemList);
                 if (DeliveryCostCents > 0)
                 {
                     items.Add(new FBOItem
@@ -436,7 +431,7 @@ namespace SMART.WiSDoM.BI.Model
             get
             {
                 List<FBOItem> items = new List<FBOItem>();
-                items.AddRange(ItemList.ToArray());
+                items.AddRange(ItemList);
 
 
                 return items.ToArray();
