@@ -72,7 +72,7 @@ namespace SMART.WiSDoM.BI.Model.SimphonyObjects
 
         public static byte ConvertToByte(string val, System.Globalization.NumberStyles fromBase)
         {
-            return Convert.ToByte(byte.Parse(val, fromBase));
+            return byte.Parse(val, fromBase);
         }
 
         public static string ConvertToMD5Hashing(string aString)

@@ -45,7 +45,7 @@ namespace SMART.WiSDoM.BI.Model.SimphonyObjects
 
         public static string LoadFromFile(string key, DateTime? cutoffdate = null)
         {
-            string path = String.Format("{0}/{1}", Convert.ToString(DumpDirectory), key);
+            string path = String.Format("{0}/{1}", DumpDirectory, key);
             if (!Directory.Exists(DumpDirectory)) Directory.CreateDirectory(DumpDirectory);
 
             // if file is older than the specified cutoff date, we just remove it
@@ -207,8 +207,7 @@ namespace SMART.WiSDoM.BI.Model.SimphonyObjects
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
             }
 
-            var webclientObject = new WebClient();
-            return webclientObject;
+            return new WebClient();
         }
 
         public static string ExecuteApiRequest_SYNC(String callURL, Dictionary<String, String> _header, String _data, bool use_extra_setting = false)
