@@ -11,17 +11,14 @@ namespace SMART.WiSDoM.BI.Model.SalesOnline
         public static HttpResponseMessage PayGlobe_Init(string secretKey, string pg_host, string pg_url, string subDomain, PayGlobeBody_Init pg, string storeCode)
         {
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-            string merchantSecretKey = secretKey;
             string merchantJsonPayload = JsonConvert.SerializeObject(pg);
             byte[] data = System.Text.Encoding.UTF8.GetBytes(merchantJsonPayload);
             string digest = "SHA-256=" + HashSHA256(data);
-            string merchantURL = pg_host;
-            DateTime dateTime_Merchant = DateTime.UtcNow;
-            string date = dateTime_Merchant.ToString("r");
+            string date = DateTime.UtcNow.ToString("r");
             string reqTargetMerchant = "post /" + subDomain + "/pgw/payment/init";
             string stringToSignMerchant = String.Format("host: {0}\ndate: {1}\n(request-target): {2}\ndigest: {3}",
-            merchantURL, date, reqTargetMerchant, digest);
-            byte[] secretBytesMerchant = System.Text.Encoding.ASCII.GetBytes(merchantSecretKey);
+            pg_host, date, reqTargetMerchant, digest);
+            byte[] secretBytesMerchant = System.Text.Encoding.ASCII.GetBytes(secretKey);
             byte[] stringToSignBytesMerchant = System.Text.Encoding.ASCII.GetBytes(stringToSignMerchant);
             string signature = HashHMACSHA256(secretBytesMerchant, stringToSignBytesMerchant);
             string keyId = pg.txHead.merId;
@@ -36,26 +33,21 @@ namespace SMART.WiSDoM.BI.Model.SalesOnline
                 client.DefaultRequestHeaders.Add("Authorization", authorizationHeader);
                 client.DefaultRequestHeaders.Add("date", date);
                 client.DefaultRequestHeaders.Add("digest", digest);
-                client.DefaultRequestHeaders.Add("host", merchantURL);
-                var c = new StringContent(merchantJsonPayload.ToString());
-                c.Headers.ContentType = new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json");
-                HttpResponseMessage httpResponse = client.PostAsync("init", c).Result;
-
-                return httpResponse;
+                client.DefaultRequestHeaders.Add("host", pg_host);
+                var content = new StringContent(merchantJsonPayload);
+                content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json");
+                return client.PostAsync("init", content).Result;
             }
         }
 
         public static HttpResponseMessage PayGlobe_Verify(string paymentID, string merId, string txId, string PG_SECRETKEY, string PG_HOST, string PG_URL, string PG_URL_SUBDOMAIN)
         {
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-            var merchantSecretKey = PG_SECRETKEY;
-            var merchantURL = PG_HOST;
-            DateTime dateTime2 = DateTime.UtcNow;
-            string date = dateTime2.ToString("r");
+            string date = DateTime.UtcNow.ToString("r");
             string reqTargetMerchant = "get /" + PG_URL_SUBDOMAIN + "/pgw/payment/verify?merId=" + merId + "&paymentId=" + paymentID + "&txId=" + txId;
             string stringToSignMerchant = String.Format("host: {0}\ndate: {1}\n(request-target): {2}",
-                merchantURL, date, reqTargetMerchant);
-            byte[] secretBytesMerchant = System.Text.Encoding.ASCII.GetBytes(merchantSecretKey);
+                PG_HOST, date, reqTargetMerchant);
+            byte[] secretBytesMerchant = System.Text.Encoding.ASCII.GetBytes(PG_SECRETKEY);
             byte[] stringToSignBytesMerchant = System.Text.Encoding.ASCII.GetBytes(stringToSignMerchant);
             string signature = HashHMACSHA256(secretBytesMerchant, stringToSignBytesMerchant);
             string keyId = merId;
@@ -73,9 +65,7 @@ namespace SMART.WiSDoM.BI.Model.SalesOnline
                 client.DefaultRequestHeaders.Add("host", PG_HOST);
                 client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
 
-                HttpResponseMessage httpResponse = client.GetAsync("verify?merId="+ merId+"&paymentId="+ paymentID+"&txId="+ txId).Result;
-
-                return httpResponse;
+                return client.GetAsync("verify?merId="+ merId+"&paymentId="+ paymentID+"&txId="+ txId).Result;
             }
         }
 
