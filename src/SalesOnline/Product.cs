@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace SMART.WiSDoM.BI.Model.SalesOnline
 {
@@ -34,12 +35,11 @@ namespace SMART.WiSDoM.BI.Model.SalesOnline
             get
             {
                 var binary = System.Convert.ToString(dmi_AllergenBitMask, 2);
-                List<int> i_list = new List<int>();
 
-                i_list = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(System.Linq.Enumerable.Reverse(binary), (c, i) => (c - '0') * (1 << i) ));
+                List<int> i_list = binary.Reverse().Select((c, i) => (c - '0') * (1 << i)).ToList();
 
-                i_list = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(System.Linq.Enumerable.Select(i_list, (s) => (s > 0) ? i_list.IndexOf(s) + 1 : 0),
-                                                        (x) => (x > 0)));
+                i_list = i_list.Select((s) => (s > 0) ? i_list.IndexOf(s) + 1 : 0)
+                               .Where((x) => (x > 0)).ToList();
 
                 return i_list;
             }
