@@ -105,11 +105,9 @@ namespace SMART.WiSDoM.BI.Model
             {
                 get
                 {
-                    string bres = string.Format("[{0}]", TargetName_FIXED);
-                    string fres = bres.Replace("[[", "[")
+                    return string.Format("[{0}]", TargetName_FIXED)
+                                    .Replace("[[", "[")
                                     .Replace("]]", "]");
-
-                    return fres;
                 }
             }
 
@@ -161,7 +159,6 @@ namespace SMART.WiSDoM.BI.Model
             {
                 try
                 {
-                    bool return_value = true;
                     string[] sc = SourceColumns.ToArray();
 
                     foreach (string c in sc)
@@ -174,7 +171,7 @@ namespace SMART.WiSDoM.BI.Model
                             
                     }
 
-                    return return_value;
+                    return true;
                 }
                 catch (Exception ex)
                 {
