@@ -204,8 +204,7 @@ namespace SMART.WiSDoM.BI.Model
                         return_object.MapFileVersion = string.Empty;
 
 
-                    object _dobj = null;
-                    _dobj = dr["wi_LastRunTime_Diag"];
+                    object _dobj = dr["wi_LastRunTime_Diag"];
 
                     return_object.LRN_Date_Diagnostic = CONVERT_TO.String(CONVERT_TO.DateTime(_dobj==DBNull.Value?"2018/01/01":dr["wi_LastRunTime_Diag"])
                         , "yyyy-MM-ddTHH:mm:ss");
@@ -232,14 +231,10 @@ namespace SMART.WiSDoM.BI.Model
                     return_object.CallName_DIAG_Full = CONVERT_TO.String(dr["wi_CallNameDiagFull"]);
                     return_object.CallName_DIM = CONVERT_TO.String(dr["wi_CallNameDim"]);
                     return_object.CallName_FACTS = CONVERT_TO.String(dr["wi_CallNameFacts"]);
-                    _dobj = dr["wi_IntervalDiagDays"];
-                    return_object.Interval_DIAG = _dobj == null ? 0 : CONVERT_TO.Int(dr["wi_IntervalDiagDays"]);
-                    _dobj = dr["wi_IntervalDimMinutes"];
-                    return_object.Interval_DIM = _dobj == null ? 0 : CONVERT_TO.Int(dr["wi_IntervalDimMinutes"]);
-                    _dobj = dr["wi_IntervalFactsMinutes"];
-                    return_object.Interval_FACTS = _dobj == null ? 0 : CONVERT_TO.Int(dr["wi_IntervalFactsMinutes"]);
-                    _dobj = dr["wi_IntervalFactsSafteyOHSeconds"];
-                    return_object.Interval_FACTS_SAFETY = _dobj == null ? 0 : CONVERT_TO.Int(dr["wi_IntervalFactsSafteyOHSeconds"]);
+                    return_object.Interval_DIAG = CONVERT_TO.Int(dr["wi_IntervalDiagDays"]);
+                    return_object.Interval_DIM = CONVERT_TO.Int(dr["wi_IntervalDimMinutes"]);
+                    return_object.Interval_FACTS = CONVERT_TO.Int(dr["wi_IntervalFactsMinutes"]);
+                    return_object.Interval_FACTS_SAFETY = CONVERT_TO.Int(dr["wi_IntervalFactsSafteyOHSeconds"]);
                     return_object.Interval_Allow_FROM = CONVERT_TO.String(dr["wi_AllowFromTime"]);
                     return_object.Interval_Allow_TO = CONVERT_TO.String(dr["wi_AllowFromTo"]);
                     return_object.VerticalFK = CONVERT_TO.String(dr["wi_wc_Vertical_fk"]);
