@@ -129,8 +129,8 @@ namespace SMART.WiSDoM.BI.Model.SalesOnline
     {
 
         public string Action { get; set; }
-        public Guid User { get; set; } = Guid.Parse("00000000-0000-0000-0000-000000000000");
-        public Guid fcth_CartGuid { get; set; } = Guid.Parse("00000000-0000-0000-0000-000000000000");
+        public Guid User { get; set; } = Guid.Empty;
+        public Guid fcth_CartGuid { get; set; } = Guid.Empty;
         public int fctl_pk { get; set; } = 0;
         public int fctl_PositionNumber { get; set; } = 0;
         public int fctl_ItemQty { get; set; } = 0;
@@ -143,7 +143,7 @@ namespace SMART.WiSDoM.BI.Model.SalesOnline
         public int dmi_pk { get; set; } = 0;
         public int dmi_dm_fk { get; set; } = 0;
         public string dmi_Code { get; set; } = string.Empty;
-        public Guid dmi_GUID { get; set; } = Guid.Parse("00000000-0000-0000-0000-000000000000");
+        public Guid dmi_GUID { get; set; } = Guid.Empty;
         public string dmi_BERef { get; set; } = string.Empty;
         public string dmi_Name { get; set; } = string.Empty;
         public string dmi_ShortDescription { get; set; } = string.Empty;
@@ -222,7 +222,7 @@ namespace SMART.WiSDoM.BI.Model.SalesOnline
         public string fcli_Address { get; set; }
         public string fcli_Email { get; set; }
         public string fcli_MobileNumber { get; set; }
-        public Guid fcli_Guid { get; set; } = Guid.Parse("00000000-0000-0000-0000-000000000000");
+        public Guid fcli_Guid { get; set; } = Guid.Empty;
         public string fcli_CultureInfo { get; set; } = "it-IT";
     }
 
