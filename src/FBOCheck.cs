@@ -46,7 +46,7 @@ namespace SMART.WiSDoM.BI.Model
             {
                 switch (OrderType)
                 {
-                    case 1: return OrderType.ToString();
+                    case (int)ORDER_TYPE.PICKUP: return OrderType.ToString();
                     default: break;
                 }
 
