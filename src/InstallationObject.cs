@@ -206,13 +206,13 @@ namespace SMART.WiSDoM.BI.Model
 
                     object _dobj = dr["wi_LastRunTime_Diag"];
 
-                    return_object.LRN_Date_Diagnostic = CONVERT_TO.String(CONVERT_TO.DateTime(_dobj==DBNull.Value?"2018/01/01":dr["wi_LastRunTime_Diag"])
+                    return_object.LRN_Date_Diagnostic = CONVERT_TO.String(CONVERT_TO.DateTime(_dobj==DBNull.Value?"2018/01/01":_dobj)
                         , "yyyy-MM-ddTHH:mm:ss");
                     _dobj = dr["wi_LastRunTime_Dim"];
-                    return_object.LRN_Date_Dimension = CONVERT_TO.String(CONVERT_TO.DateTime(_dobj == DBNull.Value ? "2018/01/01" : dr["wi_LastRunTime_Dim"])
+                    return_object.LRN_Date_Dimension = CONVERT_TO.String(CONVERT_TO.DateTime(_dobj == DBNull.Value ? "2018/01/01" : _dobj)
                         , "yyyy-MM-ddTHH:mm:ss");
                     _dobj = dr["wi_LastRunTime_Facts"];
-                    return_object.LRN_Date_Facts = CONVERT_TO.String(CONVERT_TO.DateTime(_dobj == DBNull.Value ? "2018/01/01" : dr["wi_LastRunTime_Facts"])
+                    return_object.LRN_Date_Facts = CONVERT_TO.String(CONVERT_TO.DateTime(_dobj == DBNull.Value ? "2018/01/01" : _dobj)
                         , "yyyy-MM-ddTHH:mm:ss");
 
                     return_object.bAuthorization_Flag = dr["wi_Active"] as bool?;
